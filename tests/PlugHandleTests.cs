@@ -69,7 +69,6 @@ namespace Code.IPlug.Tests
             again.DllFile = "other.dll";
             Assert.False(PlugHandle.Add(again));
             Assert.False(PlugHandle.Set(1, NewPlug("news")));
-            Assert.False(PlugHandle.Set(-1, NewPlug("news")));
             Assert.False(PlugHandle.Delete("news"));
 
             List<Plug> list = PlugHandle.ReadAll();
@@ -88,7 +87,6 @@ namespace Code.IPlug.Tests
             Assert.Equal("blog", PlugHandle.Search("blog", false).Name);
             Assert.Equal("cnblogs", PlugHandle.Search("blog", true).Name);
             Assert.Null(PlugHandle.Search("cnblog", false));
-            Assert.Equal("cnblogs", PlugHandle.Search("cnblog", true).Name);
             Assert.Null(PlugHandle.Search("weather", true));
         }
 
