@@ -49,8 +49,12 @@ namespace Code.IPlug
         public static object GetObject(string name, Type type)
         {
             // The match on name is exact because flag is false; Search returns null when the name
-            // is absent or the list file cannot be read.
+            // is absent or the list file cannot be read, and then no object is created.
             Plug plug = PlugHandle.Search(name, false);
+            if (plug == null)
+            {
+                return null;
+            }
             Assembly asm = Assembly.LoadFrom(plug.DllFile);
             Module[] Modules = asm.GetModules();
             object obj = null;

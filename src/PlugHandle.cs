@@ -41,9 +41,14 @@ namespace Code.IPlug
             Stream stream = new FileStream(FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
             // FileMode.Open throws when the file does not exist; callers that catch this report
             // false or null.
-            List<Plug> list = (List<Plug>)formatter.Deserialize(stream);
-            stream.Close();
-            return list;
+            try
+            {
+                return (List<Plug>)formatter.Deserialize(stream);
+            }
+            finally
+            {
+                stream.Close();
+            }
         }
         /// <summary>
         /// 插入插件
@@ -69,8 +74,14 @@ namespace Code.IPlug
                 // FileMode.Create truncates the file, so the whole list is rewritten on each
                 // change.
                 Stream stream = new FileStream(FileName, FileMode.Create, FileAccess.Write, FileShare.None);
-                formatter.Serialize(stream, list);
-                stream.Close();
+                try
+                {
+                    formatter.Serialize(stream, list);
+                }
+                finally
+                {
+                    stream.Close();
+                }
                 return true;
             }
             catch
@@ -93,8 +104,14 @@ namespace Code.IPlug
                 // This overload replaces the stored list completely with the list passed in, with
                 // no check for duplicate names.
                 Stream stream = new FileStream(FileName, FileMode.Create, FileAccess.Write, FileShare.None);
-                formatter.Serialize(stream, list);
-                stream.Close();
+                try
+                {
+                    formatter.Serialize(stream, list);
+                }
+                finally
+                {
+                    stream.Close();
+                }
                 return true;
             }
             catch
@@ -119,8 +136,14 @@ namespace Code.IPlug
                 list[i] = test;
                 IFormatter formatter = new BinaryFormatter();
                 Stream stream = new FileStream(FileName, FileMode.Create, FileAccess.Write, FileShare.None);
-                formatter.Serialize(stream, list);
-                stream.Close();
+                try
+                {
+                    formatter.Serialize(stream, list);
+                }
+                finally
+                {
+                    stream.Close();
+                }
                 return true;
             }
             catch
@@ -147,10 +170,8 @@ namespace Code.IPlug
                         // Removing during the foreach is allowed only because the method returns
                         // at once, before the enumerator moves on.
                         list.RemoveAt(j);
-                        // The result of the save is ignored, so true is returned even when writing
-                        // fails.
-                        Add(list);
-                        return true;
+                        // The result of the save is returned, so false means writing failed.
+                        return Add(list);
                     }
                     j++;
                 }

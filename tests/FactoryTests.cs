@@ -64,6 +64,7 @@ namespace Code.IPlug.Tests
             IArticles articles = (IArticles)Factory.GetObject("cnblogs", typeof(IArticles));
             Assert.Equal("Mono", articles.GetArticles()[1].Title);
             Assert.Null(Factory.GetObject("cnblogs", typeof(IDisposable)));
+            Assert.Null(Factory.GetObject("absent", typeof(IArticles)));
         }
     }
 }
