@@ -19,12 +19,10 @@ namespace Code.IPlug
         static object GetObj(string dllfile, Type type)
         {
             Assembly asm = Assembly.LoadFrom(dllfile);
-            Module[] Modules = asm.GetModules();
             object obj = null;
-            foreach (Module module in Modules)
+            foreach (Module module in asm.GetModules())
             {
-                Type[] Types = module.GetTypes();
-                foreach (Type newType in Types)
+                foreach (Type newType in module.GetTypes())
                 {
                     // IsAssignableFrom is true for classes and interfaces that implement or derive
                     // from the requested type, and for the requested type itself.
@@ -56,12 +54,10 @@ namespace Code.IPlug
                 return null;
             }
             Assembly asm = Assembly.LoadFrom(plug.DllFile);
-            Module[] Modules = asm.GetModules();
             object obj = null;
-            foreach (Module module in Modules)
+            foreach (Module module in asm.GetModules())
             {
-                Type[] Types = module.GetTypes();
-                foreach (Type newType in Types)
+                foreach (Type newType in module.GetTypes())
                 {
                     if (type.IsAssignableFrom(newType))
                     {
