@@ -46,7 +46,7 @@ namespace Code.IPlug
         /// <returns></returns>
         public static object GetObject(string name, Type type)
         {
-            // The match on name is exact because flag is false; Search returns null when the name
+            // The match on name is exact because fuzzy is false; Search returns null when the name
             // is absent or the list file cannot be read, and then no object is created.
             Plug plug = PlugHandle.Search(name, false);
             if (plug == null)

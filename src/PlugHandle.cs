@@ -53,9 +53,9 @@ namespace Code.IPlug
         /// <summary>
         /// 插入插件
         /// </summary>
-        /// <param name="test"></param>
+        /// <param name="plug"></param>
         /// <returns></returns>
-        public static bool Add(Plug test)
+        public static bool Add(Plug plug)
         {
             try
             {
@@ -64,12 +64,12 @@ namespace Code.IPlug
                 {
                     // Names are compared exactly and are case-sensitive; the first duplicate stops
                     // the insert before anything is written.
-                    if (item.Name == test.Name)
+                    if (item.Name == plug.Name)
                     {
                         return false;
                     }
                 }
-                list.Add(test);
+                list.Add(plug);
                 IFormatter formatter = new BinaryFormatter();
                 // FileMode.Create truncates the file, so the whole list is rewritten on each
                 // change.
@@ -124,16 +124,16 @@ namespace Code.IPlug
         /// 设置插入插件
         /// </summary>
         /// <param name="i"></param>
-        /// <param name="test"></param>
+        /// <param name="plug"></param>
         /// <returns></returns>
-        public static bool Set(int i,Plug test)
+        public static bool Set(int i,Plug plug)
         {
             try
             {
                 List<Plug> list = ReadAll();
                 // An index outside 0..Count-1 throws here, which the catch turns into false. Set
                 // does not check whether the new name repeats another entry.
-                list[i] = test;
+                list[i] = plug;
                 IFormatter formatter = new BinaryFormatter();
                 Stream stream = new FileStream(FileName, FileMode.Create, FileAccess.Write, FileShare.None);
                 try
@@ -188,7 +188,7 @@ namespace Code.IPlug
         /// </summary>
         /// <param name="name"></param>
         /// <returns></returns>
-        public static Plug Search(string name, bool flag)
+        public static Plug Search(string name, bool fuzzy)
         {
             try
             {
@@ -201,9 +201,9 @@ namespace Code.IPlug
                     {
                         return item;
                     }
-                    if (flag)
+                    if (fuzzy)
                     {
-                        // With flag set, the first entry in list order whose name contains the
+                        // With fuzzy set, the first entry in list order whose name contains the
                         // text wins. An empty name matches the first entry.
                         if (item.Name.IndexOf(name) != -1)
                         {
